@@ -50,6 +50,7 @@ public class GameScene
         events.malletSprites = Enumerable.Range(0, 4).Select(i => new Sprite { name = "Mallet " + i }).ToArray();
         events.malletQuantity = 3;
         events.malletTime = 0.5f;
+        events.timeToEvents = 20; // one mallet event before the 45 s draw check
         events.father = characters[0];
         events.mother = characters[2];
         events.asor = events.gameObject.AddComponent<AudioSource>();
