@@ -50,9 +50,9 @@ public class GameManager : MonoBehaviour
 	private int trapsNum;
 
 	private PlayerLife life1;
-	private PlayerLife life1Laweyer;
+	private PlayerLife life1Lawyer;
 	private PlayerLife life2;
-	private PlayerLife life2Laweyerwyer;
+	private PlayerLife life2Lawyer;
 
 	private GameObject rub;
 
@@ -68,15 +68,15 @@ public class GameManager : MonoBehaviour
 		ad2 = pl2.GetComponent<AttackDetection>();
 		ad2l = pl2Lawyer.GetComponent<AttackDetection>();
 		life1 = pl1.GetComponent<PlayerLife>();
-        life1Laweyer = pl1Lawyer.GetComponent<PlayerLife>();
+        life1Lawyer = pl1Lawyer.GetComponent<PlayerLife>();
         life2 = pl2.GetComponent<PlayerLife>();
-        life2Laweyerwyer = pl2Lawyer.GetComponent<PlayerLife>();
+        life2Lawyer = pl2Lawyer.GetComponent<PlayerLife>();
 
 
 		life1.PlayerDie += FinishGame;
 		life2.PlayerDie += FinishGame;
-        life1Laweyer.PlayerDie += FinishGame;
-        life2Laweyerwyer.PlayerDie += FinishGame;
+        life1Lawyer.PlayerDie += FinishGame;
+        life2Lawyer.PlayerDie += FinishGame;
 	}
 
     private void Update()
@@ -219,19 +219,19 @@ public class GameManager : MonoBehaviour
 		pl2Lawyer.SetActive(true);
 
 		life1.Life = life1.MaxLife;
-		life1Laweyer.Life = life1Laweyer.MaxLife;
+		life1Lawyer.Life = life1Lawyer.MaxLife;
 		life2.Life = life2.MaxLife;
-		life2Laweyerwyer.Life = life2Laweyerwyer.MaxLife;
+		life2Lawyer.Life = life2Lawyer.MaxLife;
 
 		life1.barraVida.fillAmount = 1;
-		life1Laweyer.barraVida.fillAmount = 1;
+		life1Lawyer.barraVida.fillAmount = 1;
 		life2.barraVida.fillAmount = 1;
-		life2Laweyerwyer.barraVida.fillAmount = 1;
+		life2Lawyer.barraVida.fillAmount = 1;
 
 		life1.isDead = false;
-		life1Laweyer.isDead = false;
+		life1Lawyer.isDead = false;
 		life2.isDead = false;
-		life2Laweyerwyer.isDead = false;
+		life2Lawyer.isDead = false;
 
 		fornituresNum = UnityEngine.Random.Range(3, stageZones.Count-1);
 		trapsNum = stageZones.Count - fornituresNum;
