@@ -66,7 +66,7 @@ public class AttackDetection : MonoBehaviour
 	{
 		movement.Anim.SetBool("Muerto", false);
 		movement.Anim.Play("Movimiento");
-		currentBullet = 3;
+		currentBullet = maxBullets;
 		PercentageCoolDown = 1;
 		for (int i = 0; i < iconsBulletsA.Length; i++)
 		{
@@ -115,7 +115,7 @@ public class AttackDetection : MonoBehaviour
 
 	protected void HabilitySystem()
 	{
-        if (currentBullet < 3)
+        if (currentBullet < maxBullets)
         {
 			count += Time.deltaTime;
 
