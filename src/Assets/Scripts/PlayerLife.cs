@@ -54,7 +54,7 @@ public class PlayerLife : MonoBehaviour
         life -= damage;//Le estoy restando vida
 		anim.SetTrigger("Daño");
         GameManager.Instance.noDamage = false;
-		barraVida.fillAmount = (float)life / (float)maxLife;
+		barraVida.fillAmount = (float)life / maxLife;
         aso.Play();
         if (life <= 0 && !isDead)
         {
