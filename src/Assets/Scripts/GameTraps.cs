@@ -66,22 +66,21 @@ public class GameTraps : MonoBehaviour
     {
         preparing = true;
         yield return new WaitForSeconds(trapUntilAppears);
-        SpriteRenderer sren = this.GetComponent<SpriteRenderer>();
-        sren.enabled = false;
+        sr.enabled = false;
         yield return new WaitForSeconds(0.2f);
-        sren.enabled = true;
+        sr.enabled = true;
         yield return new WaitForSeconds(0.2f);
-        sren.enabled = false;
+        sr.enabled = false;
         yield return new WaitForSeconds(0.1f);
-        sren.enabled = true;
+        sr.enabled = true;
         yield return new WaitForSeconds(0.1f);
-        sren.enabled = false;
+        sr.enabled = false;
         yield return new WaitForSeconds(0.05f);
-        sren.enabled = true;
+        sr.enabled = true;
         yield return new WaitForSeconds(0.05f);
-        sren.enabled = false;
+        sr.enabled = false;
         yield return new WaitForSeconds(0.05f);
-        sren.enabled = true;
+        sr.enabled = true;
         for (int i = 0; i < plList.Count; i++)
         {
             plList[i].SetDamage(trapDamage);
